@@ -115,9 +115,9 @@ public class SaveDialogue : MonoBehaviour // bound object for saving, requires d
 
     public void GoUpFolder()
     {
-        // GetFullPath collapses the ".." part, so "C:/a/b" becomes "C:/a/". The backslash suits
-        // Windows paths.
-        NavigateTo(Path.GetFullPath(Path.Combine(curLocation, @"..\")));
+        // GetFullPath collapses the ".." part, so "C:/a/b" becomes "C:/a/". The forward slash suits
+        // Windows and Linux paths alike.
+        NavigateTo(Path.GetFullPath(Path.Combine(curLocation, @"../")));
     }
 
 	public void SelectFile(string file) 

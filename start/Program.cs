@@ -64,8 +64,7 @@ public static class Program
         generator.propVal = AddText("Prop", generatorPage);
         generator.connectionVal = AddText("Connection", generatorPage);
         generator.hookVal = AddText("Hook", generatorPage);
-        Rolltable.RollTableTypes[] traits = { Rolltable.RollTableTypes.Flaw, Rolltable.RollTableTypes.Struggle, Rolltable.RollTableTypes.Prop, Rolltable.RollTableTypes.Connection, Rolltable.RollTableTypes.Hook };
-        foreach (Rolltable.RollTableTypes trait in traits)
+        foreach (Rolltable.RollTableTypes trait in Enum.GetValues<Rolltable.RollTableTypes>().Where(type => generator.ConvertFromTypeToTarget(type) != null))
         {
             GeneratorButton roll = AddButton<GeneratorButton>("Roll" + trait, "Roll " + trait.ToString().ToLower(), generatorPage);
             roll.boundType = trait;
@@ -77,6 +76,26 @@ public static class Program
         idea.onClick.AddListener(idea.Roll);
 
         AddButton<Button>("Website", "Website", aboutPage).gameObject.AddComponent<OpenURL>().target = "https://example.com/npc-generator";
+
+        GameObject prefabs = new GameObject("Prefabs"); // prefabs are assets, not in the scene: inactive, so never awake
+        prefabs.SetActive(false);
+        GameObject window = Child("SaveWindow", prefabs);
+        SaveDialogue dialogue = window.AddComponent<SaveDialogue>();
+        dialogue.rootCanvas = window;
+        dialogue.folderURLText = AddText("Path", window);
+        dialogue.folderPanel = Child("Folders", window).transform;
+        dialogue.filePanel = Child("Files", window).transform;
+        dialogue.inputText = AddText("FileName", window);
+        AddButton<Button>("Up", "Up", window).onClick.AddListener(() => SaveDialogue.inst.GoUpFolder());
+        AddButton<Button>("Save", "Save", window).onClick.AddListener(() => SaveDialogue.inst.AttemptSave());
+        AddButton<Button>("Close", "Close", window).onClick.AddListener(() => SaveDialogue.inst.DestroyDialog());
+        Button folderItem = AddButton<Button>("FolderItem", "", prefabs);
+        folderItem.gameObject.AddComponent<FolderMetaHelper>().folderText = folderItem.GetComponentInChildren<Text>();
+        dialogue.folderPrefabItem = folderItem.gameObject;
+        Button fileItem = AddButton<Button>("FileItem", "", prefabs);
+        fileItem.gameObject.AddComponent<FileMetaHelper>().fileText = fileItem.GetComponentInChildren<Text>();
+        dialogue.filePrefabItem = fileItem.gameObject;
+        AddButton<Button>("SaveNPC", "Save NPC", generatorPage).gameObject.AddComponent<SaveNPCButton>().saveWindowPrefab = window;
         return Frame();
     }
 
@@ -107,6 +126,10 @@ public static class Program
             {
                 target.GetComponent<IPointerEnterHandler>().OnPointerEnter(new PointerEventData());
             }
+        }
+        else if (verb == "type" && SaveDialogue.inst != null)
+        {
+            SaveDialogue.inst.inputText.text = argument; // the open save window's file name box
         }
         else
         {

@@ -1,7 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.Events), which no registry serves. It holds only
-// the members that src/ and the start call, and does their work as the Unity player would: AddComponent and
-// Instantiate wake components at once, PlayerLoop.Step starts them before their first frame and updates
-// them every frame. No device or desktop is reached: sounds, links and quitting are printed or handed to the start.
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.Events), which no registry serves: the members that
+// src/ and the start call, working as the Unity player does. Sounds and links are printed, not played or opened.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,25 +19,22 @@ namespace UnityEngine
         public string name { get; set; }
         internal bool destroyed;
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static T Instantiate<T>(T original, Transform parent = null) where T : Object
         {
             // Every object of the original's hierarchy gets a copy first, so references inside it can point into the copy.
-            GameObject root = original as GameObject ?? (original as Component).gameObject;
             Dictionary<object, object> copies = new Dictionary<object, object>();
-            Collect(root, copies);
+            Collect(original as GameObject, copies);
             foreach (KeyValuePair<object, object> pair in copies.ToList())
             {
                 CopyFields(pair.Key, pair.Value, copies);
             }
-            GameObject clone = (GameObject)copies[root];
-            clone.transform.SetParent(parent);
-            clone.Wake();
-            return (T)copies[original];
+            T clone = (T)copies[original];
+            (clone as GameObject).transform.SetParent(parent);
+            foreach (MonoBehaviour behaviour in copies.Values.OfType<MonoBehaviour>().Where(behaviour => behaviour.gameObject.activeInHierarchy))
+            {
+                behaviour.Wake();
+            }
+            return clone;
         }
 
         /// <summary>
@@ -113,7 +108,15 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return gameObject.GetComponentInChildren<T>();
+            T found = GetComponent<T>();
+            foreach (Transform child in transform)
+            {
+                if (found == null)
+                {
+                    found = child.GetComponentInChildren<T>();
+                }
+            }
+            return found;
         }
     }
 
@@ -132,15 +135,8 @@ namespace UnityEngine
         internal void Send(string message)
         {
             // Unity finds Awake, Start and Update by name, whatever their access.
-            for (Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-                if (method != null)
-                {
-                    method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-                    return;
-                }
-            }
+            MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+            method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
     }
 
@@ -151,20 +147,14 @@ namespace UnityEngine
     {
         public static void Step()
         {
-            foreach (MonoBehaviour behaviour in MonoBehaviour.live.ToList())
+            foreach (MonoBehaviour behaviour in MonoBehaviour.live.Where(behaviour => behaviour.gameObject.activeInHierarchy).ToList())
             {
-                if (!behaviour.started && behaviour.gameObject.activeInHierarchy)
+                if (!behaviour.started)
                 {
                     behaviour.started = true;
                     behaviour.Send("Start");
                 }
-            }
-            foreach (MonoBehaviour behaviour in MonoBehaviour.live.ToList())
-            {
-                if (behaviour.gameObject.activeInHierarchy)
-                {
-                    behaviour.Send("Update");
-                }
+                behaviour.Send("Update");
             }
             Input.released.Clear();
         }
@@ -211,31 +201,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            T found = GetComponent<T>();
-            foreach (Transform child in transform)
-            {
-                if (found == null)
-                {
-                    found = child.gameObject.GetComponentInChildren<T>();
-                }
-            }
-            return found;
-        }
-
-        internal void Wake()
-        {
-            if (!activeInHierarchy)
-            {
-                return;
-            }
-            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
-            {
-                behaviour.Wake();
-            }
-            foreach (Transform child in transform)
-            {
-                child.gameObject.Wake();
-            }
+            return transform.GetComponentInChildren<T>();
         }
     }
 
@@ -312,12 +278,7 @@ namespace UnityEngine
         /// </summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            return Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", path)).OrderBy(file => file).Select(file =>
-            {
-                T asset = JsonSerializer.Deserialize<T>(File.ReadAllText(file), options);
-                asset.name = Path.GetFileNameWithoutExtension(file);
-                return asset;
-            }).ToArray();
+            return Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", path)).Order().Select(file => JsonSerializer.Deserialize<T>(File.ReadAllText(file), options)).ToArray();
         }
     }
 

@@ -13,18 +13,9 @@ public class GeneratorTests
     internal static string Capture(Action action)
     {
         StringWriter printed = new StringWriter();
-        TextWriter output = Console.Out, error = Console.Error;
         Console.SetOut(printed);
         Console.SetError(printed);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(output);
-            Console.SetError(error);
-        }
+        action();
         return printed.ToString();
     }
 
@@ -140,29 +131,22 @@ public class GeneratorTests
     }
 
     [Fact]
-    public void TypeWithoutTableLogsAndGivesEmpty()
+    public void RollsOfMissingTablesGiveNothingAndPullsAppendInOrder()
     {
         Capture(() => Program.Build());
         Engine.inst.rtMaster.RemoveAll(table => table.myType == Rolltable.RollTableTypes.Prop);
-
-        string entry = null;
-        string printed = Capture(() => entry = NPCGenerator.inst.GetEntryFromTable(Rolltable.RollTableTypes.Prop));
-
-        Assert.Equal("", entry);
-        Assert.Contains("No tables of type Prop found", printed);
-    }
-
-    [Fact]
-    public void PullsAreAppendedInOrderAndMissingOnesAddNothing()
-    {
-        Capture(() => Program.Build());
         Engine.inst.rtMaster.Add(Table(Rolltable.RollTableTypes.Detail, "One", Entry("1")));
         Engine.inst.rtMaster.Add(Table(Rolltable.RollTableTypes.Detail, "Two", Entry("2")));
         NPCGenerator generator = NPCGenerator.inst;
 
         Assert.Equal("a12", generator.EvalEntry(Entry("a", "One", "Two")));
         Assert.Equal("a", generator.EvalEntry(Entry("a", "", null)));
-        string printed = Capture(() => Assert.Equal("a2", generator.EvalEntry(Entry("a", "Missing", "Two"))));
+        string printed = Capture(() =>
+        {
+            Assert.Equal("", generator.GetEntryFromTable(Rolltable.RollTableTypes.Prop));
+            Assert.Equal("a2", generator.EvalEntry(Entry("a", "Missing", "Two")));
+        });
+        Assert.Contains("No tables of type Prop found", printed);
         Assert.Contains("No tables of name Missing found", printed);
     }
 }
