@@ -41,8 +41,8 @@ public class GeneratorButton : Button, IPointerEnterHandler, IPointerExitHandler
 
     public override void OnPointerClick(PointerEventData pointerEventData)
     {
-        // Calls onClick directly rather than base, so click sound plays after the handlers run.
-        onClick.Invoke();
+        // The base click checks the button and runs the handlers, then the click sound plays.
+        base.OnPointerClick(pointerEventData);
         Engine.inst.SFXBtnClk();
     }
 

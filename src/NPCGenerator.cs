@@ -52,6 +52,7 @@ public class NPCGenerator : MonoBehaviour // the central API to call all npc rel
 
         // ConvertFromTypeToTarget returns null for Detail, so rolling that type here throws.
         ConvertFromTypeToTarget(type).text = GetEntryFromTable(type);
+        UpdateEngineNPC(); // keep the engine's NPC in step with the screen, so a single reroll is saved too
     }
 
     public string GetEntryFromTable(Rolltable.RollTableTypes rt) // return an entry of the type requested

@@ -179,13 +179,13 @@ public class SaveDialogue : MonoBehaviour // bound object for saving, requires d
 
         SerializationContext context = new SerializationContext();
 
-        FileStream stream = new FileStream(targetPath, FileMode.Create);
+        using FileStream stream = new FileStream(targetPath, FileMode.Create);
 
         IDataWriter writer = SerializationUtility.CreateWriter(stream, context, DataFormat.JSON);
 
         SerializationUtility.SerializeValue(clone, writer);
 
-        // If serializing throws, the stream is never closed.
+        // If serializing throws, the using still closes the stream.
         stream.Close();
 
 

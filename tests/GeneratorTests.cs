@@ -99,6 +99,7 @@ public class GeneratorTests
         Assert.Contains("PlayOneShot: buttonClick", Capture(() => Program.Command("click RollStruggle")));
         before[1] = "StruggleDetail";
         Assert.Equal(before, Traits());
+        Assert.Equal("StruggleDetail", Engine.inst.curNPC.struggle);
 
         Assert.Contains("FlawIdea: FlawDetail", Capture(() => Console.Write(Program.Command("click FlawIdea"))));
         Assert.Equal(before, Traits());
