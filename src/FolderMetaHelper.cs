@@ -15,7 +15,7 @@ public class FolderMetaHelper : MonoBehaviour
         {
             // DirectoryInfo.Name gives the last part of the path, so a listing of "C:/a/b" shows
             // "b".
-            folderText.text = new System.IO.DirectoryInfo(path).Name.ToString();
+            folderText.text = new System.IO.DirectoryInfo(path).Name;
         } else
         {
             folderText.text = "../";
